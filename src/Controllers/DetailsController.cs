@@ -1,0 +1,14 @@
+using System.Web.Mvc;
+using FirstTry.Models;
+
+namespace FirstTry.Controllers
+{
+    public class DetailsController : Controller
+    {
+        public ActionResult Details()
+        {
+            return View();
+        }
+
+    }
+}

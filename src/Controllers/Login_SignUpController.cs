@@ -1,0 +1,154 @@
+using System;
+using System.Linq;
+using System.Web.Mvc;
+using FirstTry.Models;
+
+namespace FirstTry.Controllers
+{
+    public class Login_SignUpController : Controller
+    {
+
+        Database1Entities3 de = new Database1Entities3();
+        //
+        // GET: /Login_SignUp/
+
+        public ActionResult Login_signUp()
+        {
+            return View();
+        }
+
+        public ActionResult Admin()
+        {
+            return View();
+        }
+
+        public ActionResult Login()
+        {
+            return View();
+        }
+
+        public ActionResult Success()
+        {
+            return View();
+        }
+
+        public ActionResult SuccessAdmin()
+        {
+            return View();
+        }
+
+        public ActionResult error()
+        {
+            return View();
+        }
+
+        public ActionResult Edit(int id)
+        {
+            var rg = de.RegUsers.First(s => s.Id == id);
+            return View(rg);
+        }
+
+
+        //Log In for REGUSER
+        public ActionResult Verify()
+        {
+            string name = Request["Username"];
+            string pass = Request["Password"];
+
+            var r = de.RegUsers.Where(x => x.Username.Equals(name) && x.Password.Equals(pass)).ToList();
+
+            if (r.Count != 0)
+            {
+                return View("Success");
+            }
+            else
+            {
+
+                return RedirectToAction("error");
+            }
+        }
+
+        //Log In for ADMIN
+        public ActionResult VerifyAdmin()
+        {
+            string name = Request["Username"];
+            string pass = Request["Password"];
+
+            var r = de.RegUsers.Where(x => x.Username.Equals(name) && x.Password.Equals(pass)).ToList();
+
+            if (r.Count != 0)
+            {
+                return View("SuccessAdmin");
+            }
+            else
+            {
+
+                return RedirectToAction("error");
+            }
+        }
+
+
+        public ActionResult EditOk(RegUser ru)
+        {
+            var rg = de.RegUsers.First(s => s.Id == ru.Id);
+
+            rg.FullName = Request["FullName"];
+            rg.Username = Request["Usernmae"];
+            rg.Email = Request["Email"];
+            rg.Password = Request["Password"];
+            rg.ConformPassword = Request["ConforPassword"];
+            rg.CardType = Request["CardType"];
+            rg.CardNumber = Request["CardNumber"];
+
+            de.SaveChanges();
+            return RedirectToAction("Login_signUp");
+        }
+
+        public ActionResult Add(RegUser u)
+        {
+            try
+            {
+                string name = Request["FullName"];                                         
+                string username = Request["Username"];                                        
+                string email = Request["Email"];                                               
+                string password = Request["Password"];                                         
+                string conformpassword = Request["ConformPassword"];                          
+                string cardtype = Request["CardType"];                                        
+                string cardnumber = Request["CardNumber"]; 
+
+                u.FullName = name;                                                        
+                u.Username = username;                                                    
+                u.Email = email;                                                          
+                u.Password = password;                                                    
+                u.ConformPassword = conformpassword;                                      
+                u.CardType = cardtype;                                                    
+                u.CardNumber = cardnumber;
+
+                if (ModelState.IsValid)
+                {
+                    de.RegUsers.Add(u);
+                    de.SaveChanges();
+                    return RedirectToAction("Login_signUp");
+                }
+
+                return View("Login_signUp");
+            }
+
+            catch (System.Data.Entity.Validation.DbEntityValidationException EX)
+            {
+                System.Exception raise = EX;
+                foreach (var validationErrors in EX.EntityValidationErrors)
+                {
+                    foreach (var validationError in validationErrors.ValidationErrors)
+                    {
+                        string error = string.Format("{0}:{1}", validationErrors.Entry.Entity.ToString(),
+                          validationError.ErrorMessage);
+                        // Raising of exception     
+                        raise = new System.InvalidOperationException(error, raise);
+                    }
+                }
+                throw raise;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace FirstTry.Models
+{
+    public interface ICategory
+    {
+        void save(BookCategory c);
+    }
+}

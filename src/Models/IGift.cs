@@ -1,0 +1,7 @@
+namespace FirstTry.Models
+{
+    public interface IGift
+    {
+        void save(GiftVoucher gv);
+    }
+}
