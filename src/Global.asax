@@ -1,0 +1,1 @@
+<%@ Application Inherits="FirstTry.MvcApplication" Language="C#" %>
