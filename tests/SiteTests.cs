@@ -61,5 +61,13 @@ namespace FirstTry.Tests
                 StringAssert.Contains("<h2>" + page.Split('/')[1] + "</h2>", Page(page));
             }
         }
+
+        [Test]
+        public void ContactMessageIsStoredAndTheFormComesBack()
+        {
+            var name = Unique();
+            StringAssert.Contains("action=\"/Contact/Add\"", Page("Contact/Add", "Name", name, "Email", "a@b.c", "Phone", "12", "Text", "Hi"));
+            Assert.AreEqual(1, Scalar("SELECT COUNT(*) FROM ContactU WHERE Name = @p0 AND Email = 'a@b.c' AND Phone = '12' AND Text = 'Hi'", name));
+        }
     }
 }
