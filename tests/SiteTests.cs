@@ -69,5 +69,40 @@ namespace FirstTry.Tests
             StringAssert.Contains("action=\"/Contact/Add\"", Page("Contact/Add", "Name", name, "Email", "a@b.c", "Phone", "12", "Text", "Hi"));
             Assert.AreEqual(1, Scalar("SELECT COUNT(*) FROM ContactU WHERE Name = @p0 AND Email = 'a@b.c' AND Phone = '12' AND Text = 'Hi'", name));
         }
+
+        private string SignUp()
+        {
+            var user = Unique();
+            StringAssert.Contains("<h2>Sign up</h2>", Page("Login_SignUp/Add", "FullName", "Ann", "Username", user, "Email", "a@b.c",
+                "Password", "pw", "ConformPassword", "pw", "CardType", "Visa", "CardNumber", "41"));
+            return user;
+        }
+
+        [Test]
+        public void SignedUpUserLogsInAndAWrongPasswordGoesToTheErrorPage()
+        {
+            var user = SignUp();
+            Assert.AreEqual(1, Scalar("SELECT COUNT(*) FROM RegUser WHERE Username = @p0 AND FullName = 'Ann' AND Email = 'a@b.c' "
+                + "AND ConformPassword = 'pw' AND CardType = 'Visa' AND CardNumber = '41'", user));
+            StringAssert.Contains("<h2>Success</h2>", Page("Login_SignUp/Verify", "Username", user, "Password", "pw"));
+            StringAssert.Contains("<h2>error</h2>", Page("Login_SignUp/Verify", "Username", user, "Password", "wrong"));
+        }
+
+        [Test]
+        public void AdminLogsIn()
+        {
+            StringAssert.Contains("<h2>SuccessAdmin</h2>", Page("Login_SignUp/VerifyAdmin", "Username", SignUp(), "Password", "pw"));
+        }
+
+        [Test]
+        public void EditedProfileIsStored()
+        {
+            var id = Scalar("SELECT Id FROM RegUser WHERE Username = @p0", SignUp()).ToString();
+            StringAssert.Contains("value=\"Ann\"", Page("Login_SignUp/Edit/" + id));
+            var user = Unique();
+            Page("Login_SignUp/EditOk", "Id", id, "FullName", "Bo", "Username", user, "Email", "b@c.d", "Password", "pw2", "ConformPassword", "pw2", "CardType", "Amex", "CardNumber", "34");
+            Assert.AreEqual(1, Scalar("SELECT COUNT(*) FROM RegUser WHERE Id = @p0 AND Username = @p1 AND FullName = 'Bo' AND Email = 'b@c.d' "
+                + "AND Password = 'pw2' AND ConformPassword = 'pw2' AND CardType = 'Amex' AND CardNumber = '34'", id, user));
+        }
     }
 }

@@ -93,10 +93,10 @@ namespace FirstTry.Controllers
             var rg = de.RegUsers.First(s => s.Id == ru.Id);
 
             rg.FullName = Request["FullName"];
-            rg.Username = Request["Usernmae"];
+            rg.Username = Request["Username"];
             rg.Email = Request["Email"];
             rg.Password = Request["Password"];
-            rg.ConformPassword = Request["ConforPassword"];
+            rg.ConformPassword = Request["ConformPassword"];
             rg.CardType = Request["CardType"];
             rg.CardNumber = Request["CardNumber"];
 
