@@ -80,9 +80,8 @@ namespace SqliteEF6
             if (insert != null)
             {
                 var clauses = insert.SetClauses.Cast<DbSetClause>();
-                var returning = insert.Returning as DbNewInstanceExpression;
                 return "INSERT INTO " + table + " (" + Columns(clauses.Select(c => c.Property)) + ") VALUES ("
-                    + string.Join(", ", clauses.Select(c => Sql(c.Value))) + ")" + (returning == null ? "" : " RETURNING " + Columns(returning.Arguments));
+                    + string.Join(", ", clauses.Select(c => Sql(c.Value))) + ") RETURNING " + Columns(((DbNewInstanceExpression)insert.Returning).Arguments);
             }
             var update = tree as DbUpdateCommandTree;
             if (update != null)
