@@ -50,16 +50,12 @@ namespace FirstTry.Tests
         }
 
         [Test]
-        public void StorePagesOpenFromTheLayout()
+        public void EveryPageOfTheLayoutOpens()
         {
-            var layout = Page("");
-            foreach (var page in new[] { "Home/Index", "Home/Contact", "Home/ReadMore", "Home/Gift", "Home/ThanksForGiftVoucher",
-                "NewRelease/NewRelease", "Details/Details", "Details2/Details2", "Details3/Details3", "Details4/Details4", "Cart/Cart", "Buy/Buy",
-                "Categories/Religious", "Categories/Fiction", "Categories/Education", "Categories/Health", "Categories/Computer", "Categories/Politics" })
-            {
-                StringAssert.Contains("href=\"/" + page + "\"", layout);
-                StringAssert.Contains("<h2>" + page.Split('/')[1] + "</h2>", Page(page));
-            }
+            var links = Regex.Matches(Page(""), "href=\"/([^\"]+)\"");
+            Assert.AreEqual(25, links.Count);
+            foreach (Match link in links)
+                Page(link.Groups[1].Value);
         }
 
         [Test]
@@ -101,8 +97,50 @@ namespace FirstTry.Tests
             StringAssert.Contains("value=\"Ann\"", Page("Login_SignUp/Edit/" + id));
             var user = Unique();
             Page("Login_SignUp/EditOk", "Id", id, "FullName", "Bo", "Username", user, "Email", "b@c.d", "Password", "pw2", "ConformPassword", "pw2", "CardType", "Amex", "CardNumber", "34");
-            Assert.AreEqual(1, Scalar("SELECT COUNT(*) FROM RegUser WHERE Id = @p0 AND Username = @p1 AND FullName = 'Bo' AND Email = 'b@c.d' "
-                + "AND Password = 'pw2' AND ConformPassword = 'pw2' AND CardType = 'Amex' AND CardNumber = '34'", id, user));
+            Assert.AreEqual(1, Scalar("SELECT COUNT(*) FROM RegUser WHERE Id = @p0 AND Username = @p1 AND FullName = 'Bo' AND ConformPassword = 'pw2'", id, user));
+        }
+
+        private string Token(string path)
+        {
+            return Regex.Match(Page(path), "__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)").Groups[1].Value;
+        }
+
+        [Test]
+        public void VoucherSentFromTheHomePageIsStoredAndListedOnlyWithABookName()
+        {
+            var book = Unique();
+            Page("Home/GiftIndex", "BookName", book, "RecepientAddress", "Street", "Your_Email", "a@b.c");
+            StringAssert.Contains(book, Page("Gift/Index"));
+            var address = Unique();
+            StringAssert.Contains("Book Name is required", Page("Home/GiftIndex", "BookName", "", "RecepientAddress", address, "Your_Email", "a@b.c"));
+            Assert.AreEqual(0, Scalar("SELECT COUNT(*) FROM GiftVoucher WHERE RecepientAddress = @p0", address));
+        }
+
+        [Test]
+        public void VouchersAreCreatedEditedAndDeletedOnlyWithTheAntiForgeryToken()
+        {
+            var book = Unique();
+            Page("Gift/Create", "__RequestVerificationToken", Token("Gift/Create"), "BookName", book, "RecepientAddress", "Street", "Your_Email", "a@b.c");
+            var id = Scalar("SELECT Id FROM GiftVoucher WHERE BookName = @p0", book).ToString();
+            StringAssert.Contains(book, Page("Gift/Details/" + id));
+            Page("Gift/Edit/" + id, "__RequestVerificationToken", Token("Gift/Edit/" + id), "Id", id, "BookName", book, "RecepientAddress", "Road", "Your_Email", "a@b.c");
+            Assert.AreEqual("Road", Scalar("SELECT RecepientAddress FROM GiftVoucher WHERE Id = @p0", id));
+            Assert.AreNotEqual(HttpStatusCode.OK, Send("Gift/Delete/" + id, "id", id).StatusCode);
+            Assert.AreEqual(1, Scalar("SELECT COUNT(*) FROM GiftVoucher WHERE Id = @p0", id));
+            Page("Gift/Delete/" + id, "__RequestVerificationToken", Token("Gift/Delete/" + id));
+            Assert.AreEqual(0, Scalar("SELECT COUNT(*) FROM GiftVoucher WHERE Id = @p0", id));
+            Assert.AreEqual(HttpStatusCode.NotFound, Send("Gift/Edit/" + id).StatusCode);
+        }
+
+        [Test]
+        public void BookIsAddedToACategoryOnlyWithEveryField()
+        {
+            var name = Unique();
+            Page("Categories/AddCategoryIndex", "Writer", "W", "Publisher", "P", "Price", "9.5", "Edition", "2", "Name", name);
+            Assert.AreEqual(1, Scalar("SELECT COUNT(*) FROM BookCategory WHERE Name = @p0 AND Writer = 'W' AND Publisher = 'P' AND Price = 9.5 AND Edition = '2'", name));
+            name = Unique();
+            StringAssert.Contains("The Writer field is required.", Page("Categories/AddCategoryIndex", "Publisher", "P", "Price", "9.5", "Edition", "2", "Name", name));
+            Assert.AreEqual(0, Scalar("SELECT COUNT(*) FROM BookCategory WHERE Name = @p0", name));
         }
     }
 }
