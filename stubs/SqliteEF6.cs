@@ -67,6 +67,11 @@ namespace SqliteEF6
 
     internal class SqlGenerator
     {
+        private static readonly Dictionary<DbExpressionKind, string> Operators = new Dictionary<DbExpressionKind, string>
+        {
+            { DbExpressionKind.And, " AND " }, { DbExpressionKind.Or, " OR " }, { DbExpressionKind.Equals, " = " }
+        };
+
         public SqliteCommand Command;
 
         public string Generate(DbCommandTree tree)
@@ -134,8 +139,7 @@ namespace SqliteEF6
                     return "(" + Sql(((DbIsNullExpression)expression).Argument) + " IS NULL)";
             }
             var binary = (DbBinaryExpression)expression;
-            var kind = expression.ExpressionKind;
-            return "(" + Sql(binary.Left) + (kind == DbExpressionKind.And ? " AND " : kind == DbExpressionKind.Or ? " OR " : " = ") + Sql(binary.Right) + ")";
+            return "(" + Sql(binary.Left) + Operators[expression.ExpressionKind] + Sql(binary.Right) + ")";
         }
 
         private static string Columns(IEnumerable<DbExpression> properties)
