@@ -26,6 +26,7 @@ namespace FirstTry.Models
                             raise = new System.InvalidOperationException(error, raise);
                         }
                     }
+                    throw raise;
                 }
             }
         }
