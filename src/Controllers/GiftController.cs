@@ -94,6 +94,10 @@ namespace FirstTry.Controllers
         public ActionResult DeleteConfirmed(int id)
         {
             var g = de.GiftVouchers.Find(id);
+            if (g == null)
+            {
+                return HttpNotFound();
+            }
             de.GiftVouchers.Remove(g);
             de.SaveChanges();
             return RedirectToAction("Index");
