@@ -75,27 +75,27 @@ namespace FirstTry.Tests
         }
 
         [Test]
-        public void SignedUpUserLogsInAndAWrongPasswordGoesToTheErrorPage()
+        public void SignedUpUserLogsInButNotAsAdminUntilGivenTheAdminRole()
         {
             var user = SignUp();
             Assert.AreEqual(1, Scalar("SELECT COUNT(*) FROM RegUser WHERE Username = @p0 AND FullName = 'Ann' AND Email = 'a@b.c' "
                 + "AND ConformPassword = 'pw' AND CardType = 'Visa' AND CardNumber = '41'", user));
             StringAssert.Contains("<h2>Success</h2>", Page("Login_SignUp/Verify", "Username", user, "Password", "pw"));
             StringAssert.Contains("<h2>error</h2>", Page("Login_SignUp/Verify", "Username", user, "Password", "wrong"));
+            StringAssert.Contains("<h2>error</h2>", Page("Login_SignUp/VerifyAdmin", "Username", user, "Password", "pw"));
+            Scalar("UPDATE RegUser SET Role = 'Admin' WHERE Username = @p0", user);
+            StringAssert.Contains("<h2>SuccessAdmin</h2>", Page("Login_SignUp/VerifyAdmin", "Username", user, "Password", "pw"));
         }
 
         [Test]
-        public void AdminLogsIn()
+        public void OnlyTheLoggedInUserEditsTheirProfile()
         {
-            StringAssert.Contains("<h2>SuccessAdmin</h2>", Page("Login_SignUp/VerifyAdmin", "Username", SignUp(), "Password", "pw"));
-        }
-
-        [Test]
-        public void EditedProfileIsStored()
-        {
-            var id = Scalar("SELECT Id FROM RegUser WHERE Username = @p0", SignUp()).ToString();
+            var user = SignUp();
+            var id = Scalar("SELECT Id FROM RegUser WHERE Username = @p0", user).ToString();
+            foreach (var path in new[] { "Edit/", "EditOk?Id=" })
+                StringAssert.Contains("<h2>Log in</h2>", Page("Login_SignUp/" + path + id));
+            Page("Login_SignUp/Verify", "Username", user, "Password", "pw");
             StringAssert.Contains("value=\"Ann\"", Page("Login_SignUp/Edit/" + id));
-            var user = Unique();
             Page("Login_SignUp/EditOk", "Id", id, "FullName", "Bo", "Username", user, "Email", "b@c.d", "Password", "pw2", "ConformPassword", "pw2", "CardType", "Amex", "CardNumber", "34");
             Assert.AreEqual(1, Scalar("SELECT COUNT(*) FROM RegUser WHERE Id = @p0 AND Username = @p1 AND FullName = 'Bo' AND ConformPassword = 'pw2'", id, user));
         }

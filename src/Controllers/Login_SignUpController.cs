@@ -44,6 +44,7 @@ namespace FirstTry.Controllers
 
         public ActionResult Edit(int id)
         {
+            if (!id.Equals(Session["Id"])) return RedirectToAction("Login");
             var rg = de.RegUsers.First(s => s.Id == id);
             return View(rg);
         }
@@ -59,6 +60,7 @@ namespace FirstTry.Controllers
 
             if (r.Count != 0)
             {
+                Session["Id"] = r[0].Id;
                 return View("Success");
             }
             else
@@ -74,7 +76,7 @@ namespace FirstTry.Controllers
             string name = Request["Username"];
             string pass = Request["Password"];
 
-            var r = de.RegUsers.Where(x => x.Username.Equals(name) && x.Password.Equals(pass)).ToList();
+            var r = de.RegUsers.Where(x => x.Username.Equals(name) && x.Password.Equals(pass) && x.Role == "Admin").ToList();
 
             if (r.Count != 0)
             {
@@ -90,6 +92,7 @@ namespace FirstTry.Controllers
 
         public ActionResult EditOk(RegUser ru)
         {
+            if (!ru.Id.Equals(Session["Id"])) return RedirectToAction("Login");
             var rg = de.RegUsers.First(s => s.Id == ru.Id);
 
             rg.FullName = Request["FullName"];
@@ -104,7 +107,7 @@ namespace FirstTry.Controllers
             return RedirectToAction("Login_signUp");
         }
 
-        public ActionResult Add(RegUser u)
+        public ActionResult Add([Bind(Exclude = "Role")] RegUser u)
         {
             try
             {

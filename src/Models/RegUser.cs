@@ -10,5 +10,6 @@ namespace FirstTry.Models
         public string ConformPassword { get; set; }
         public string CardType { get; set; }
         public string CardNumber { get; set; }
+        public string Role { get; set; }
     }
 }
