@@ -19,16 +19,11 @@ namespace FirstTry.Controllers
 
         public ActionResult Add()
         {
-            string name = Request["Name"];
-            string email = Request["Email"];
-            string phonenumber = Request["Phone"];
-            string contactText = Request["Text"];
-
             ContactU ct = new ContactU();
-            ct.Name = name;
-            ct.Email = email;
-            ct.Phone = phonenumber;
-            ct.Text = contactText;
+            ct.Name = Request["Name"];
+            ct.Email = Request["Email"];
+            ct.Phone = Request["Phone"];
+            ct.Text = Request["Text"];
             de.ContactUs.Add(ct);
             de.SaveChanges();
             return RedirectToAction("Contact");

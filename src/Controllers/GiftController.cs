@@ -19,9 +19,7 @@ namespace FirstTry.Controllers
 
         public ActionResult Index()
         {
-            var u = de.GiftVouchers.ToList();
-
-            return View(u);
+            return View(de.GiftVouchers.ToList());
         }
 
         public ActionResult Details(int id = 0)

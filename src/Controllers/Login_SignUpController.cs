@@ -111,21 +111,13 @@ namespace FirstTry.Controllers
         {
             try
             {
-                string name = Request["FullName"];                                         
-                string username = Request["Username"];                                        
-                string email = Request["Email"];                                               
-                string password = Request["Password"];                                         
-                string conformpassword = Request["ConformPassword"];                          
-                string cardtype = Request["CardType"];                                        
-                string cardnumber = Request["CardNumber"]; 
-
-                u.FullName = name;                                                        
-                u.Username = username;                                                    
-                u.Email = email;                                                          
-                u.Password = password;                                                    
-                u.ConformPassword = conformpassword;                                      
-                u.CardType = cardtype;                                                    
-                u.CardNumber = cardnumber;
+                u.FullName = Request["FullName"];
+                u.Username = Request["Username"];
+                u.Email = Request["Email"];
+                u.Password = Request["Password"];
+                u.ConformPassword = Request["ConformPassword"];
+                u.CardType = Request["CardType"];
+                u.CardNumber = Request["CardNumber"];
 
                 if (ModelState.IsValid)
                 {
